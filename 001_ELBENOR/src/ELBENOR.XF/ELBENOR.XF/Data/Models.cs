@@ -1,0 +1,12 @@
+namespace ELBENOR
+{
+    public class About
+    {
+        public string AboutText { get; set; }
+    }
+
+    public class FAQ
+    {
+        public string FAQText { get; set; }
+    }
+}

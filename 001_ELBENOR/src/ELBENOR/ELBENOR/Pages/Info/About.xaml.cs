@@ -1,0 +1,78 @@
+using System;
+using System.Threading.Tasks;
+using ELBENOR.Helpers;
+using Xamarin.Forms;
+
+namespace ELBENOR
+{
+    public partial class AboutPage : ContentPage
+    {
+        public AboutPage()
+        {
+            InitializeComponent();
+
+           //Get About info
+            MasterPage tempMP = new MasterPage();
+            string selectedGroup = tempMP.MPGroupPicker.Items[App.GroupSelectedIndex];
+            AboutLoadingModel alm = new AboutLoadingModel();
+            aboutLoader.BindingContext = alm;
+            alm.IsVis = true;
+            Task.Run(async () => {
+                await GetAbout(selectedGroup);
+                alm.IsVis = false;
+            });
+
+            //Message to get new about info on changed group
+            MessagingCenter.Subscribe<MasterPage, string>(this,"SelectedGroup",(sender, arg) =>{
+                Task.Run(async () =>
+                {
+                    alm.IsVis = true;
+                    await GetAbout(arg);
+                    alm.IsVis = false;
+                });
+            });
+
+            //About method
+            aboutHtmlWebView.Navigating += (s,e) => {
+
+                //Check if should open externally
+                if (e.Url.StartsWith("http") || e.Url.StartsWith("mailto"))
+                {
+                    try
+                    {
+                        Device.OpenUri(new Uri(e.Url));
+                    }
+                    catch (Exception)
+                    {
+                        // An unexpected error occured. No browser may be installed on the device.
+                    }
+                    e.Cancel = true;
+                }
+            };
+            Title = TitleHelper.setTitle(Title);
+        }
+
+        //Logo to website
+        public void Logo_Clicked(object sender, EventArgs e)
+        {
+            Device.OpenUri(new Uri(Constants.baseUrl));
+        }
+
+        //Get data
+        public async Task<bool> GetAbout(string selectedGroup)
+        {
+            string html= string.Empty;
+            Task.Run(async () => {
+                html = await AboutHelper.GetAboutForGroup(selectedGroup);
+            }).Wait();
+
+            HtmlWebViewSource htmlViewSource = new HtmlWebViewSource();
+            htmlViewSource.Html = html;
+
+            Device.BeginInvokeOnMainThread(() => {
+                aboutHtmlWebView.Source = htmlViewSource;
+            });
+            return true;
+        }
+    }
+}

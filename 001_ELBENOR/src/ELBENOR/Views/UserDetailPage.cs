@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using ELBENOR.Core.Contracts.Services;
+using Xamarin.Forms;
+using ELBENOR.Helpers;
+using Prism.Commands;
+using ELBENOR.ViewModels;
+
+using System.Threading.Tasks;
+using ELBENOR.CustomObjects;
+using ELBENOR.Models;
+
+namespace ELBENOR.Views
+{
+	public partial class UserDetailPage : ContentPage
+    {
+		public UserDetails obj = new UserDetails();
+        public static RangeObservableCollection<string> RoleListing = new RangeObservableCollection<string> {};
+
+
+        public UserDetailPage(string userName)
+		{   	
+
+					
+			InitializeComponent ();
+
+            var ulm = new UserDetailPageViewModel();
+
+            userDetailLoader.BindingContext = ulm;
+
+			groupListView.ItemsSource = RoleListing;
+
+            ulm.IsVis = true;
+
+            //LOADING THE DATA FIRST, THEN HIDING THE LOADER
+            Task.Run(async () => {
+                await LoadUserDetail(userName);
+                ulm.IsVis = false;
+            });
+
+			EmailButton.Clicked += EmailButton_Clicked;
+			PhoneButton.Clicked += PhoneButton_Clicked;
+
+            //SETTING THE TITLE VIA THE HELPER
+			Title = TitleHelper.setTitle(Title);
+		}
+
+		void PhoneButton_Clicked(object sender, EventArgs e)
+		{
+			if (!String.IsNullOrEmpty(obj.Phone))
+			{
+                try
+                {
+                    Device.OpenUri(new Uri(String.Format("tel:{0}", obj.Phone)));
+                }
+                catch (Exception)
+                {
+                    //DO NOTHINGS
+                }
+			}
+		}
+
+		void EmailButton_Clicked(object sender, EventArgs e)
+		{
+			if (!String.IsNullOrEmpty(obj.Email))
+			{
+                try
+                {
+                    Device.OpenUri(new Uri(String.Format("mailto:{0}", obj.Email)));
+                }
+                catch (Exception)
+                {
+                    //DO NOTHINGS
+                }
+			}
+		}
+
+        //GETTING USER DETAIL
+		async Task<bool> LoadUserDetail(string userName)
+		{
+            //WIPE THE LISTING BEFORE WE PUT IN THE NEW DATA
+			RoleListing.RemoveAll();
+
+            //GETTING DATA IN A TASK
+			Task.Run(async () =>
+			{
+                obj = await UserHelper.GetUserDetail(userName);
+			}).Wait();
+            
+            //WE ARE DONE WITH THE DATA, NOW ON TO UPDATING THE VIEWS.
+			Device.BeginInvokeOnMainThread(() => 
+			{
+				//SETTING THE TEXT BINDING
+				detailView.BindingContext = obj;
+				RoleListing.AddRange(obj.Roles);	
+			});
+
+			return true;
+		}
+    }
+}

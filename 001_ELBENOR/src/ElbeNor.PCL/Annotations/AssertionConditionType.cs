@@ -1,0 +1,14 @@
+// ReSharper disable once CheckNamespace
+namespace ELBENOR.Annotations
+{
+    /// <summary>
+    /// Specify assertion condition type
+    /// </summary>
+    public enum AssertionConditionType
+    {
+        IS_TRUE = 0,
+        IS_FALSE = 1,
+        IS_NULL = 2,
+        IS_NOT_NULL = 3
+    }
+}

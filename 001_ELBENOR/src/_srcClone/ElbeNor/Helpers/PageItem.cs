@@ -1,0 +1,13 @@
+using System;
+
+namespace ELBENOR
+{
+    public class MasterPageItem
+    {
+        public string Title { get; set; }	
+
+		public string IconSource { get; set; }
+
+		public Type TargetType { get; set; }
+    }
+}

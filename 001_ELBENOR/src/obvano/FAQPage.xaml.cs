@@ -1,0 +1,72 @@
+using System;
+using ELBENOR.Helpers;
+using Xamarin.Forms;
+using System.Threading.Tasks;
+using System.Net.Http;
+
+namespace ELBENOR
+{
+    public partial class FAQPage : ContentPage
+    {
+        public FAQPage()
+        {
+            InitializeComponent();
+            var masterPage = new MasterPage();
+            var selectedGroup = masterPage.MPGroupPicker.Items[App.GroupSelectedIndex];
+            var loadingModel = new FAQLoadingModel();
+            faqLoader.BindingContext = loadingModel;
+            loadingModel.IsVis = true;
+            Task.Run(async () =>
+            {
+                await GetFaq(selectedGroup);
+                loadingModel.IsVis = false;
+            });
+
+            MessagingCenter.Subscribe<MasterPage, string>(this, "SelectedGroup", (sender, arg) =>
+            {
+                Task.Run(async () =>
+                {
+                    loadingModel.IsVis = true;
+                    await GetFaq(arg);
+                    loadingModel.IsVis = false;
+                });
+            });
+
+            faqHtmlWebView.Navigating += (s, e) =>
+            {
+                if (e.Url.StartsWith("http") || e.Url.StartsWith("mailto"))
+                {
+                    try
+                    {
+                        Device.OpenUri(new Uri(e.Url));
+                    }
+                    catch (Exception){}
+                    e.Cancel = true;
+                }
+            };
+            Title = TitleHelper.setTitle(Title);
+        }
+
+        public void Logo_Clicked(object sender, EventArgs e)
+        {
+            Device.OpenUri(new Uri(Constants.baseUrl));
+        }
+
+        public async Task<bool> GetFaq(string selectedGroup)
+        {
+            string html = string.Empty;
+            Task.Run(async () =>
+            {
+                var result = await FAQHelper.GetFAQForGroup(selectedGroup);
+                html = result;
+            }).Wait();
+            var htmlViewSource = new HtmlWebViewSource();
+            htmlViewSource.Html = html;
+            Device.BeginInvokeOnMainThread(()=>
+            {
+                faqHtmlWebView.Source = htmlViewSource;
+            });
+            return true;
+        }
+    }
+}
