@@ -5,7 +5,7 @@ using System.Threading.Tasks;
 
 using Syncfusion.SfDataGrid.XForms;
 using Xamarin.Forms;
-using ElbeNorFiles;
+using static ELBENOR.ElbeNorFiles;
 using ELBENOR.Models;
 using ELBENOR.Helpers;
 

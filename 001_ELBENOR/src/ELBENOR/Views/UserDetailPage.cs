@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
-using ELBENOR.Core.Contracts.Services;
 using Xamarin.Forms;
 using ELBENOR.Helpers;
-using Prism.Commands;
 using ELBENOR.ViewModels;
 
 using System.Threading.Tasks;
-using ELBENOR.CustomObjects;
 using ELBENOR.Models;
 
 namespace ELBENOR.Views

@@ -1,3 +1,4 @@
+using System;
 using Xamarin.Forms;
 
 namespace ELBENOR
@@ -5,7 +6,7 @@ namespace ELBENOR
     public static class Constants
     {
         public static string baseUrl = "https://portal.example";
-        public static string serviceUrl = "https://api.example";
+        public static string serviceUrl = Environment.GetEnvironmentVariable("ELBENOR_SERVICE_URL") ?? "https://api.example";
 
         public static string RegisterUri = string.Format("{0}/Account/MobileRegister/", baseUrl);
         public static string ForgotPwdUri = string.Format("{0}/Account/MobileForgotPassword/", baseUrl);
@@ -20,6 +21,7 @@ namespace ELBENOR
         public static string ReportListingUri = string.Format("{0}/m/rlist", serviceUrl);
         public static string GetReport = string.Format("{0}/m/rreport/t", serviceUrl);
         public static string GetSchedule = string.Format("{0}/m/sch", serviceUrl);
+        public static string EmailUri = string.Format("{0}/m/email", serviceUrl);
 
 
         // My reports

@@ -1,5 +1,5 @@
 using ELBENOR.Helpers;
-using ElbeNorFiles;
+using static ELBENOR.ElbeNorFiles;
 using System;
 using System.IO;
 using System.Threading.Tasks;

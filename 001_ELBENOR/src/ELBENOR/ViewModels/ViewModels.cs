@@ -1,0 +1,14 @@
+using System;
+using ELBENOR.Helpers;
+
+namespace ELBENOR.ViewModels
+{
+    public class HotflashViewModel : BusyIndicatorViewModel { }
+
+    public class UserDetailPageViewModel : BusyIndicatorViewModel { }
+
+    public class Schedule
+    {
+        public DateTime Start { get; set; }
+    }
+}
