@@ -1,6 +1,7 @@
 // Replacement for the company's web service: answers the app's calls from data.json and the reports folder beside it,
 // checks the user's name and password and group on each call, and prints the downloads (audit) and e-mails it receives.
 using System.Text.Json.Nodes;
+using Newtonsoft.Json.Linq;
 
 var data = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "data.json")))!;
 var builder = WebApplication.CreateBuilder(args);
@@ -104,12 +105,12 @@ Post("/m/usr/det", (form, user, _) =>
     return Json(details);
 });
 
-// The mail service's address: takes the message as JSON.
+// The mail service's address: takes the message as JSON, read as leniently as the app writes it (line breaks unescaped).
 app.MapPost("/m/email", async (HttpRequest request) =>
 {
-    var message = await JsonNode.ParseAsync(request.Body);
-    if (new[] { "From", "To", "Subject", "TextBody" }.Any(k => message?[k] == null)) return Results.BadRequest();
-    Console.WriteLine("email: " + message!.ToJsonString());
+    var message = JObject.Parse(await new StreamReader(request.Body).ReadToEndAsync());
+    if (new[] { "From", "To", "Subject", "TextBody" }.Any(k => message[k] == null)) return Results.BadRequest();
+    Console.WriteLine("email: " + message.ToString(Newtonsoft.Json.Formatting.None));
     return Results.Ok();
 });
 

@@ -49,17 +49,20 @@ namespace Xamarin.Forms.Platform
                     if (!page.Visible().Any(e => e.Tap(target))) Print("nothing to tap: " + target);
                     break;
                 case "type":
-                    var input = page.Visible().OfType<InputView>().First(i => i.Name == target || i.Placeholder == target);
-                    input.Focus();
-                    input.Text = text;
+                    var input = page.Visible().OfType<InputView>().FirstOrDefault(i => i.Name == target || i.Placeholder == target);
+                    if (input == null) Print("nothing to type into: " + target);
+                    input?.Focus();
+                    if (input != null) input.Text = text;
                     break;
                 case "pick":
-                    var picker = page.Visible().OfType<Picker>().First(p => p.Name == target);
-                    picker.SelectedIndex = picker.Items.IndexOf(text);
-                    picker.Unfocus();
+                    var picker = page.Visible().OfType<Picker>().FirstOrDefault(p => p.Name == target && p.Items.Contains(text));
+                    if (picker == null) Print("nothing to pick: " + target + " " + text);
+                    if (picker != null) picker.SelectedIndex = picker.Items.IndexOf(text);
+                    picker?.Unfocus();
                     break;
                 case "menu":
-                    ((MasterDetailPage)app.MainPage).IsPresented = true;
+                    if (app.MainPage is MasterDetailPage withMenu) withMenu.IsPresented = true;
+                    else Print("no menu on this page");
                     break;
                 case "back":
                     if (modal == null && app.MainPage is MasterDetailPage md && md.IsPresented) md.IsPresented = false;

@@ -27,6 +27,14 @@ namespace Xamarin.Forms
         public StackOrientation Orientation { get; set; }
 
         internal override IEnumerable<Element> LogicalChildren => Children;
+
+        internal override void Draw(List<string> lines)
+        {
+            var drawn = new List<string>();
+            base.Draw(drawn);
+            if (Orientation == StackOrientation.Horizontal && drawn.Count > 0) lines.Add(string.Join(" ", drawn.Select(l => l.Trim())));
+            else lines.AddRange(drawn);
+        }
     }
 
     public class RowDefinition
@@ -187,9 +195,9 @@ namespace Xamarin.Forms
             if (!(Source is HtmlWebViewSource html)) return;
             lines.Add(Label + ":");
             var text = Regex.Replace(html.Html ?? "", "<(style|head)>.*?</\\1>", "", RegexOptions.Singleline);
-            text = Regex.Replace(text, "<a [^>]*href=\"([^\"]*)\"[^>]*>(.*?)</a>", "$2 <$1>", RegexOptions.Singleline);
+            text = Regex.Replace(text, "<a [^>]*href=\"([^\"]*)\"[^>]*>(.*?)</a>", "$2 ($1)", RegexOptions.Singleline);
             text = Regex.Replace(text, "<img [^>]*src=\"([^\"]*)\"[^>]*>", "[image $1]");
-            text = Regex.Replace(text, "<(br|p|div|h\\d|li)\\b[^>]*>", "\n");
+            text = Regex.Replace(text, "</?(br|p|div|h\\d|li)\\b[^>]*>", "\n");
             text = WebUtility.HtmlDecode(Regex.Replace(text, "<[^>]*>", ""));
             lines.AddRange(text.Split('\n').Select(l => l.Trim()).Where(l => l.Length > 0).Select(l => "  " + l));
         }
