@@ -1,0 +1,136 @@
+using System.IO;
+using ELBENOR.Droid;
+using Plugin.Connectivity;
+using Xamarin.Forms.Platform;
+using Xunit;
+
+namespace ELBENOR.Tests
+{
+    [Collection("app")]
+    public class AccountTests
+    {
+        readonly Service service;
+        public AccountTests(Service service) { this.service = service; }
+
+        static string Credentials(string home) => Path.Combine(home, ".local/share/ELBENOR/credentials");
+
+        [Fact]
+        public void StartWithoutStoredCredentialsShowsLogin()
+        {
+            using (var phone = new RunningApp(service))
+            {
+                Assert.StartsWith("== ELBENOR ==", phone.Screen);
+                Assert.Contains("usernameEntry: (username)", phone.Screen);
+                Assert.Contains("[Login]", phone.Screen);
+            }
+        }
+
+        [Fact]
+        public void StartWithStoredCredentialsOpensMainPageWithGroupChoice()
+        {
+            string home;
+            using (var phone = RunningApp.SignedIn(service, "anna", "north-star", "North")) home = phone.Home;
+            using (var phone = new RunningApp(service, home))
+            {
+                Assert.Contains("SplashGroupPicker: Touch to Select Group [North | South]", phone.Screen);
+                Assert.Contains("== Home - North ==", phone.Do("pick SplashGroupPicker South"));
+            }
+        }
+
+        [Fact]
+        public void StartWithStoredCredentialsThatNoLongerValidateDeletesThemAndShowsLogin()
+        {
+            var home = Directory.CreateTempSubdirectory().FullName;
+            Directory.CreateDirectory(Path.GetDirectoryName(Credentials(home)));
+            File.WriteAllLines(Credentials(home), new[] { "anna", "old-password" });
+            using (var phone = new RunningApp(service, home))
+            {
+                Assert.Contains("[Login]", phone.Screen);
+                Assert.False(File.Exists(Credentials(home)));
+            }
+        }
+
+        [Fact]
+        public void WrongPasswordShowsLoginFailedAndClearsThePassword()
+        {
+            using (var phone = new RunningApp(service))
+            {
+                phone.Do("type usernameEntry anna");
+                phone.Do("type passwordEntry wrong");
+                var screen = phone.Do("tap Login");
+                Assert.Contains("Login failed", screen);
+                Assert.Contains("passwordEntry: (password)", screen);
+                Assert.False(File.Exists(Credentials(phone.Home)));
+            }
+        }
+
+        [Fact]
+        public void SignInListsTheGroupsAndPickingOneShowsHomeInDisplayOrder()
+        {
+            using (var phone = new RunningApp(service))
+            {
+                phone.Do("type usernameEntry anna");
+                phone.Do("type passwordEntry north-star");
+                Assert.Contains("SplashGroupPicker: Touch to Select Group [North | South]", phone.Do("tap Login"));
+                var home = phone.Do("pick SplashGroupPicker North");
+                Assert.DoesNotContain("SplashGroupPicker", home);
+                Assert.Contains("== Home - North ==", home);
+                Assert.Contains("  - Operations | Daily operations\n  - Sales | Sales figures", home);
+                Assert.True(File.Exists(Credentials(phone.Home)));
+            }
+        }
+
+        [Fact]
+        public void RegisterShowsTheRegisterPage()
+        {
+            using (var phone = new RunningApp(service))
+                Assert.Contains("RegisterWebView: " + Constants.RegisterUri, phone.Do("tap Register"));
+        }
+
+        [Fact]
+        public void ForgotShowsTheForgotPasswordPage()
+        {
+            using (var phone = new RunningApp(service))
+                Assert.Contains("ForgotPasswordWebView: " + Constants.ForgotPwdUri, phone.Do("tap Forgot?"));
+        }
+
+        [Fact]
+        public void LogoutDeletesStoredCredentialsAndShowsLogin()
+        {
+            string home;
+            using (var phone = RunningApp.SignedIn(service, "anna", "north-star", "North"))
+            {
+                home = phone.Home;
+                phone.Do("menu");
+                Assert.Contains("[Login]", phone.Do("tap Logout"));
+                Assert.False(File.Exists(Credentials(home)));
+            }
+            using (var phone = new RunningApp(service, home)) Assert.Contains("[Login]", phone.Screen);
+        }
+
+        [Fact]
+        public void LosingTheConnectionShowsNoConnectionAndComingBackShowsTheMainPage()
+        {
+            using (var phone = RunningApp.SignedIn(service, "anna", "north-star", "North"))
+            {
+                Assert.Contains("No internet connection", phone.Do("offline"));
+                Assert.Contains("== Home - North ==", phone.Do("online"));
+                phone.Do("menu");
+                phone.Do("tap Logout");
+                Assert.Contains("No internet connection", phone.Do("offline"));
+                Assert.Contains("[Login]", phone.Do("online"));
+            }
+        }
+
+        [Fact]
+        public void StartingOfflineShowsNoConnection()
+        {
+            System.Environment.SetEnvironmentVariable("HOME", Directory.CreateTempSubdirectory().FullName);
+            var connectivity = (ConnectivityImplementation)CrossConnectivity.Current;
+            connectivity.IsConnected = false;
+            var phone = new Phone(new StringWriter());
+            Assert.Contains("No internet connection", phone.Start(MainActivity.OnCreate(phone, null)));
+            Assert.Contains("[Login]", phone.Do("online"));
+        }
+    }
+}
