@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using ELBENOR.Helpers;
 using Xunit;
 
@@ -78,7 +79,7 @@ namespace ELBENOR.Tests
         }
 
         [Fact]
-        public void ScheduleShowsItsPageAndTheFullScheduleIsSortedByStart()
+        public async Task ScheduleShowsItsPageAndTheFullScheduleIsSortedByStart()
         {
             using (var phone = RunningApp.SignedIn(service, "anna", "north-star", "North"))
             {
@@ -86,7 +87,7 @@ namespace ELBENOR.Tests
                 Assert.Contains("myWebView: https://schedule.example/MobileSchedule/Index?id=", phone.Do("tap Schedule"));
             }
             App.user = new User { UserName = "anna", Password = "north-star" };
-            var schedule = ScheduleHelper.GetFullSchedule().Result;
+            var schedule = await ScheduleHelper.GetFullSchedule();
             Assert.Equal(new[] { 14, 18, 21 }, schedule.Select(s => s.Start.Day));
         }
 
