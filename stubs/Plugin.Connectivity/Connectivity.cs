@@ -4,10 +4,7 @@ using Plugin.Connectivity.Abstractions;
 
 namespace Plugin.Connectivity.Abstractions
 {
-    public class ConnectivityChangedEventArgs : EventArgs
-    {
-        public bool IsConnected { get; set; }
-    }
+    public class ConnectivityChangedEventArgs : EventArgs { }
 
     public delegate void ConnectivityChangedEventHandler(object sender, ConnectivityChangedEventArgs e);
 
@@ -36,7 +33,7 @@ namespace Plugin.Connectivity
             {
                 if (connected == value) return;
                 connected = value;
-                ConnectivityChanged?.Invoke(this, new ConnectivityChangedEventArgs { IsConnected = value });
+                ConnectivityChanged?.Invoke(this, new ConnectivityChangedEventArgs());
             }
         }
 

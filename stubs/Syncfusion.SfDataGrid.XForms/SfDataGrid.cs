@@ -8,8 +8,8 @@ using Xamarin.Forms;
 
 namespace Syncfusion.SfDataGrid.XForms
 {
-    public enum ColumnSizer { None, Star, Auto }
-    public enum SelectionMode { None, Single, Multiple }
+    public enum ColumnSizer { None, Star }
+    public enum SelectionMode { None }
 
     public class GridColumn
     {

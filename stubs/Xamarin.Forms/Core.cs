@@ -112,26 +112,20 @@ namespace Xamarin.Forms
         }
     }
 
-    public enum TargetPlatform { Other, iOS, Android, WinPhone, Windows }
-    public enum TargetIdiom { Unsupported, Phone, Tablet, Desktop }
-    public enum MasterBehavior { Default, Popover, Split, SplitOnLandscape, SplitOnPortrait }
+    public enum TargetPlatform { Other, iOS, Android }
+    public enum TargetIdiom { Unsupported, Phone, Tablet }
+    public enum MasterBehavior { Default, SplitOnPortrait }
     public enum SeparatorVisibility { Default, None }
     public enum StackOrientation { Vertical, Horizontal }
-    public enum TextAlignment { Start, Center, End }
-    public enum LineBreakMode { NoWrap, WordWrap, CharacterWrap, HeadTruncation, TailTruncation, MiddleTruncation }
-    public enum FontAttributes { None, Bold, Italic }
+    public enum TextAlignment { Start }
+    public enum LineBreakMode { NoWrap, WordWrap }
+    public enum FontAttributes { None, Bold }
 
-    public class FocusEventArgs : EventArgs
-    {
-        public FocusEventArgs(VisualElement visualElement, bool isFocused) { VisualElement = visualElement; IsFocused = isFocused; }
-        public VisualElement VisualElement { get; }
-        public bool IsFocused { get; }
-    }
+    public class FocusEventArgs : EventArgs { }
 
     public class TextChangedEventArgs : EventArgs
     {
-        public TextChangedEventArgs(string oldTextValue, string newTextValue) { OldTextValue = oldTextValue; NewTextValue = newTextValue; }
-        public string OldTextValue { get; }
+        public TextChangedEventArgs(string newTextValue) { NewTextValue = newTextValue; }
         public string NewTextValue { get; }
     }
 
@@ -205,8 +199,7 @@ namespace Xamarin.Forms
 
     public class Style
     {
-        public Style(Type targetType) { TargetType = targetType; }
-        public Type TargetType { get; }
+        public Style(Type targetType) { }
         public IList<Setter> Setters { get; } = new List<Setter>();
     }
 
@@ -277,12 +270,11 @@ namespace Xamarin.Forms
 
 namespace Xamarin.Forms.Xaml
 {
-    public enum XamlCompilationOptions { Skip = 1, Compile = 2 }
+    public enum XamlCompilationOptions { Compile = 2 }
 
     [AttributeUsage(AttributeTargets.Assembly | AttributeTargets.Module | AttributeTargets.Class)]
     public sealed class XamlCompilationAttribute : Attribute
     {
-        public XamlCompilationAttribute(XamlCompilationOptions xamlCompilationOptions) { XamlCompilationOptions = xamlCompilationOptions; }
-        public XamlCompilationOptions XamlCompilationOptions { get; }
+        public XamlCompilationAttribute(XamlCompilationOptions xamlCompilationOptions) { }
     }
 }

@@ -66,8 +66,8 @@ namespace Xamarin.Forms
         public event EventHandler<FocusEventArgs> Focused;
         public event EventHandler<FocusEventArgs> Unfocused;
 
-        internal void Focus() => Focused?.Invoke(this, new FocusEventArgs(this, true));
-        internal void Unfocus() => Unfocused?.Invoke(this, new FocusEventArgs(this, false));
+        internal void Focus() => Focused?.Invoke(this, new FocusEventArgs());
+        internal void Unfocus() => Unfocused?.Invoke(this, new FocusEventArgs());
     }
 
     public class ToolbarItem : Element
@@ -181,7 +181,6 @@ namespace Xamarin.Forms
         public static readonly BindableProperty BarTextColorProperty = BindableProperty.Create("BarTextColor", typeof(Color), typeof(NavigationPage));
         public static readonly BindableProperty BarBackgroundColorProperty = BindableProperty.Create("BarBackgroundColor", typeof(Color), typeof(NavigationPage));
 
-        public NavigationPage() { }
         public NavigationPage(Page root) { Push(root); }
 
         public Page CurrentPage { get { lock (stack) return stack.LastOrDefault(); } }

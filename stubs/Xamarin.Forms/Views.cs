@@ -86,7 +86,6 @@ namespace Xamarin.Forms
         public Color TextColor { get; set; }
         public double FontSize { get; set; }
         public Font Font { get; set; }
-        public FontAttributes FontAttributes { get; set; }
         public TextAlignment HorizontalTextAlignment { get; set; }
         public LineBreakMode LineBreakMode { get; set; }
 
@@ -120,7 +119,7 @@ namespace Xamarin.Forms
         public string Text
         {
             get { return text; }
-            set { var old = text; text = value; if (old != value) TextChanged?.Invoke(this, new TextChangedEventArgs(old, value)); }
+            set { var old = text; text = value; if (old != value) TextChanged?.Invoke(this, new TextChangedEventArgs(value)); }
         }
         public string Placeholder { get; set; }
         public Color TextColor { get; set; }

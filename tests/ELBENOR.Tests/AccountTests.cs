@@ -28,9 +28,7 @@ namespace ELBENOR.Tests
         [Fact]
         public void StartWithStoredCredentialsOpensMainPageWithGroupChoice()
         {
-            string home;
-            using (var phone = RunningApp.SignedIn(service, "anna", "north-star", "North")) home = phone.Home;
-            using (var phone = new RunningApp(service, home))
+            using (var phone = RunningApp.Reopened(service))
             {
                 Assert.Contains("SplashGroupPicker: Touch to Select Group [North | South]", phone.Screen);
                 Assert.Contains("== Home - North ==", phone.Do("pick SplashGroupPicker South"));

@@ -92,6 +92,14 @@ namespace ELBENOR.Tests
             return phone;
         }
 
+        // Signed in as anna once, then started again on the same phone, as a notification would start it.
+        public static RunningApp Reopened(Service service, string notification = null)
+        {
+            string home;
+            using (var phone = SignedIn(service, "anna", "north-star", "North")) home = phone.Home;
+            return new RunningApp(service, home, notification);
+        }
+
         public string Do(string command)
         {
             process.StandardInput.WriteLine(command);

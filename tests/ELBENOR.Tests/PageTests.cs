@@ -52,9 +52,7 @@ namespace ELBENOR.Tests
         [Fact]
         public void AlertNotificationOpensAlertsWithItsGroupPicked()
         {
-            string home;
-            using (var phone = RunningApp.SignedIn(service, "anna", "north-star", "North")) home = phone.Home;
-            using (var phone = new RunningApp(service, home, "alert: Deliveries resume,group:South"))
+            using (var phone = RunningApp.Reopened(service, "alert: Deliveries resume,group:South"))
             {
                 Assert.Contains("AlertWebView:", phone.Screen);
                 Assert.Contains("GroupPicker: South [North | South]", phone.Do("menu"));

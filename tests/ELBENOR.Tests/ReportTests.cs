@@ -84,14 +84,12 @@ namespace ELBENOR.Tests
         [Fact]
         public void ReportNotificationOpensTheReportToDownloadOrGoHome()
         {
-            string home;
-            using (var phone = RunningApp.SignedIn(service, "anna", "north-star", "North")) home = phone.Home;
             var path = "/Reports/7c9e6679-7425-40de-944b-e07fc1f90ae7WeeklyDetail.csv";
-            using (var phone = new RunningApp(service, home, "report:id:102,report:" + path + ",group:North"))
+            using (var phone = RunningApp.Reopened(service, "report:id:102,report:" + path + ",group:North"))
             {
                 Assert.Contains("View Report: WeeklyDetail.csv", phone.Screen);
                 phone.Do("tap View Report");
-                var saved = Path.Combine(home, "Downloads", Path.GetFileName(path));
+                var saved = Path.Combine(phone.Home, "Downloads", Path.GetFileName(path));
                 RunningApp.Eventually(() => File.Exists(saved) && File.ReadAllBytes(saved).SequenceEqual(File.ReadAllBytes(Build.Stubs("ElbeNorApi/reports" + path.Substring(8)))), "the report is saved");
                 RunningApp.Eventually(() => service.Records("audit").Any(a => a.Contains("\"reportid\":\"102\"")), "the download is audited");
                 Assert.Contains("  - Operations | Daily operations", phone.Do("tap Go Home"));
