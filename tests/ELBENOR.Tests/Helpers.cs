@@ -69,13 +69,13 @@ namespace ELBENOR.Tests
         public string Home { get; }
         public string Screen { get; private set; }
 
-        public RunningApp(Service service, string home = null, string notification = null)
+        public RunningApp(Service service, string home = null, string notification = null, string serviceUrl = null)
         {
             Home = home ?? Directory.CreateTempSubdirectory().FullName;
             var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
             start.ArgumentList.Add(Build.Dll("002_Resources/src/ELBENOR/ELBENOR.Droid", "ELBENOR.Droid"));
             if (notification != null) start.ArgumentList.Add(notification);
-            start.Environment["ELBENOR_SERVICE_URL"] = service.Url;
+            start.Environment["ELBENOR_SERVICE_URL"] = serviceUrl ?? service.Url;
             start.Environment["HOME"] = Home;
             start.Environment.Remove("XDG_DATA_HOME");
             process = Process.Start(start);

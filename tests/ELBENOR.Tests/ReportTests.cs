@@ -29,6 +29,8 @@ namespace ELBENOR.Tests
                 var reports = phone.Do("tap Weekly");
                 Assert.Contains("== Reports - North ==", reports);
                 Assert.Contains("  - image pdf.png | Weekly Summary | All regions | Updated Today\n  - image excel.png | Weekly Detail | By store\n", reports + "\n");
+                phone.Do("back");
+                Assert.Contains("  - image txt.png | Monthly Notes | Remarks\n", phone.Do("tap Monthly") + "\n");
             }
         }
 
