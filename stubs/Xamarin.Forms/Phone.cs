@@ -51,14 +51,12 @@ namespace Xamarin.Forms.Platform
                 case "type":
                     var input = page.Visible().OfType<InputView>().FirstOrDefault(i => i.Name == target || i.Placeholder == target);
                     if (input == null) Print("nothing to type into: " + target);
-                    input?.Focus();
-                    if (input != null) input.Text = text;
+                    else { input.Focus(); input.Text = text; }
                     break;
                 case "pick":
                     var picker = page.Visible().OfType<Picker>().FirstOrDefault(p => p.Name == target && p.Items.Contains(text));
                     if (picker == null) Print("nothing to pick: " + target + " " + text);
-                    if (picker != null) picker.SelectedIndex = picker.Items.IndexOf(text);
-                    picker?.Unfocus();
+                    else { picker.SelectedIndex = picker.Items.IndexOf(text); picker.Unfocus(); }
                     break;
                 case "menu":
                     if (app.MainPage is MasterDetailPage withMenu) withMenu.IsPresented = true;

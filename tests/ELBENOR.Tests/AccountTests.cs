@@ -51,9 +51,7 @@ namespace ELBENOR.Tests
         [Fact]
         public void StartWithStoredCredentialsAndNoServiceShowsNoConnection()
         {
-            string home;
-            using (var phone = RunningApp.SignedIn(service, "anna", "north-star", "North")) home = phone.Home;
-            using (var phone = new RunningApp(service, home, serviceUrl: "http://127.0.0.1:9"))
+            using (var phone = RunningApp.Reopened(service, serviceUrl: "http://127.0.0.1:9"))
                 Assert.Contains("No internet connection", phone.Screen);
         }
 

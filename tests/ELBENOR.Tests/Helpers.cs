@@ -93,11 +93,11 @@ namespace ELBENOR.Tests
         }
 
         // Signed in as anna once, then started again on the same phone, as a notification would start it.
-        public static RunningApp Reopened(Service service, string notification = null)
+        public static RunningApp Reopened(Service service, string notification = null, string serviceUrl = null)
         {
             string home;
             using (var phone = SignedIn(service, "anna", "north-star", "North")) home = phone.Home;
-            return new RunningApp(service, home, notification);
+            return new RunningApp(service, home, notification, serviceUrl);
         }
 
         public string Do(string command)
