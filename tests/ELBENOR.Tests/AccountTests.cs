@@ -31,7 +31,7 @@ namespace ELBENOR.Tests
             using (var phone = RunningApp.Reopened(service))
             {
                 Assert.Contains("SplashGroupPicker: Touch to Select Group [North | South]", phone.Screen);
-                Assert.Contains("== Home - North ==", phone.Do("pick SplashGroupPicker South"));
+                Assert.Contains("== Home - South ==", phone.Do("pick SplashGroupPicker South"));
             }
         }
 
@@ -77,10 +77,11 @@ namespace ELBENOR.Tests
                 phone.Do("type usernameEntry anna");
                 phone.Do("type passwordEntry north-star");
                 Assert.Contains("SplashGroupPicker: Touch to Select Group [North | South]", phone.Do("tap Login"));
-                var home = phone.Do("pick SplashGroupPicker North");
+                var home = phone.Do("pick SplashGroupPicker South");
                 Assert.DoesNotContain("SplashGroupPicker", home);
-                Assert.Contains("== Home - North ==", home);
-                Assert.Contains("  - Operations | Daily operations\n  - Sales | Sales figures", home);
+                Assert.Contains("== Home - South ==", home);
+                Assert.Contains("  - Finance | Budgets and invoices\n  - People | Staff lists", home);
+                Assert.Contains("  - Budgets | Yearly budgets\n  - Invoices | Open invoices", phone.Do("tap Finance"));
                 Assert.True(File.Exists(Credentials(phone.Home)));
             }
         }
@@ -100,17 +101,17 @@ namespace ELBENOR.Tests
         }
 
         [Fact]
-        public void LogoutDeletesStoredCredentialsAndShowsLogin()
+        public void LogoutDeletesStoredCredentialsAndShowsLoginAndTheNextUserSeesTheGroupTheyPick()
         {
-            string home;
             using (var phone = RunningApp.SignedIn(service, "anna", "north-star", "North"))
             {
-                home = phone.Home;
-                phone.Do("menu");
+                foreach (var command in new[] { "menu", "pick GroupPicker South", "menu" }) phone.Do(command);
                 Assert.Contains("[Login]", phone.Do("tap Logout"));
-                Assert.False(File.Exists(Credentials(home)));
+                Assert.False(File.Exists(Credentials(phone.Home)));
+                using (var restarted = new RunningApp(service, phone.Home)) Assert.Contains("[Login]", restarted.Screen);
+                foreach (var command in new[] { "type usernameEntry carla", "type passwordEntry east-gate", "tap Login" }) phone.Do(command);
+                Assert.Contains("== Home - North ==\ntoolbar: Logo\nsectionListView:\n  - Operations | Daily operations\n  - Sales | Sales figures\n", phone.Do("pick SplashGroupPicker North"));
             }
-            using (var phone = new RunningApp(service, home)) Assert.Contains("[Login]", phone.Screen);
         }
 
         [Fact]

@@ -54,8 +54,12 @@ namespace ELBENOR.Tests
         {
             using (var phone = RunningApp.Reopened(service, "alert: Deliveries resume,group:South"))
             {
-                Assert.Contains("AlertWebView:", phone.Screen);
-                Assert.Contains("GroupPicker: South [North | South]", phone.Do("menu"));
+                Assert.Contains("== Alerts - South ==", phone.Screen);
+                Assert.Contains("No Alerts\n  There are no alerts at this time", phone.Screen);
+                var menu = phone.Do("menu");
+                Assert.Contains("GroupPicker: South [North | South]", menu);
+                Assert.DoesNotContain("Schedule", MenuItems(menu));
+                Assert.DoesNotContain("Admin", MenuItems(menu));
             }
         }
 

@@ -86,15 +86,16 @@ namespace ELBENOR.Tests
         [Fact]
         public void ReportNotificationOpensTheReportToDownloadOrGoHome()
         {
-            var path = "/Reports/7c9e6679-7425-40de-944b-e07fc1f90ae7WeeklyDetail.csv";
-            using (var phone = RunningApp.Reopened(service, "report:id:102,report:" + path + ",group:North"))
+            var path = "/Reports/b1946ac9-2492-4d2a-9f2e-6f6c0e0a5e4bBudget2027.csv";
+            using (var phone = RunningApp.Reopened(service, "report:id:105,report:" + path + ",group:South"))
             {
-                Assert.Contains("View Report: WeeklyDetail.csv", phone.Screen);
+                Assert.StartsWith("== View Report - South ==", phone.Screen);
+                Assert.Contains("View Report: Budget2027.csv", phone.Screen);
                 phone.Do("tap View Report");
                 var saved = Path.Combine(phone.Home, "Downloads", Path.GetFileName(path));
                 RunningApp.Eventually(() => File.Exists(saved) && File.ReadAllBytes(saved).SequenceEqual(File.ReadAllBytes(Build.Stubs("ElbeNorApi/reports" + path.Substring(8)))), "the report is saved");
-                RunningApp.Eventually(() => service.Records("audit").Any(a => a.Contains("\"reportid\":\"102\"")), "the download is audited");
-                Assert.Contains("  - Operations | Daily operations", phone.Do("tap Go Home"));
+                RunningApp.Eventually(() => service.Records("audit").Any(a => a.Contains("\"reportid\":\"105\"") && a.Contains("\"group\":\"South\"")), "the download is audited");
+                Assert.Contains("sectionListView:\n  - Finance | Budgets and invoices\n  - People | Staff lists\n", phone.Do("tap Go Home"));
             }
         }
     }

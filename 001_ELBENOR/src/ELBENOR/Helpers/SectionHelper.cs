@@ -35,7 +35,8 @@ namespace ELBENOR
                     var responseBody = response.Content.ReadAsStringAsync().Result;
                     List<Section> sections = JsonConvert.DeserializeObject<List<Section>>(responseBody);
                     SectionsPage sectionsPage = new SectionsPage();
-                    sectionsPage.populateSectionListView(sections);
+                    // a load for a group that is no longer the picked one neither replaces nor mixes with the picked group's sections
+                    lock (SectionsPage.SectionPageItems) if (groupName == App.GroupName) sectionsPage.populateSectionListView(sections);
 
                     return true;
                 }

@@ -163,6 +163,7 @@ namespace ELBENOR
                     isAdmin = true;
                 }
                 setPages(isAdmin, selected.ViewSchedule);
+                if (os == TargetPlatform.Android && Parent == Application.Current.MainPage) SetContent(masterPageItems, schedulePage, adminPage, groups);
             });
 
 			//Navigate to the hotspot view screen if a notification is received
@@ -203,6 +204,7 @@ namespace ELBENOR
                             break;
                     }
                 }      
+                if (foundGroup && os == TargetPlatform.Android && Parent == Application.Current.MainPage) SetContent(masterPageItems, schedulePage, adminPage, groups);
 
                 NavigationPage hotflashViewNavPage = new NavigationPage(new Views.HotflashPage());
                 (Application.Current.MainPage as MainNotPage).Detail = hotflashViewNavPage;
@@ -241,6 +243,7 @@ namespace ELBENOR
                             break;
                     }
                 }
+                if (foundGroup && os == TargetPlatform.Android && Parent == Application.Current.MainPage) SetContent(masterPageItems, schedulePage, adminPage, groups);
                 NavigationPage hotflashViewNavPage = new NavigationPage(new Views.ReportViewPage(arg));
                 (Application.Current.MainPage as MainNotPage).Detail = hotflashViewNavPage;
             });
