@@ -71,12 +71,13 @@ namespace ELBENOR
                                 MessagingCenter.Send(this, "NavToHotflash", parameters);
                                 NotificationReceived = true;
                             }
-                            if (parameters.ToLower().StartsWith("report:"))
+                            else if (parameters.ToLower().StartsWith("report:"))
                             {
                                 MainPage = new MainNotPage();
                                 MessagingCenter.Send(this, "NavToReportView", parameters);
                                 NotificationReceived = true;
                             }
+                            else MainPage = new MainPage();
                         }
                         else MainPage = new MainPage();
                     }
@@ -107,12 +108,13 @@ namespace ELBENOR
                                 MessagingCenter.Send(this, "NavToHotflash", true);
                                 NotificationReceived = true;
                             }
-                            if (parameters.ToLower().StartsWith("id:"))
+                            else if (parameters.ToLower().StartsWith("id:"))
                             {
                                 MainPage = new MainNotPage();
                                 MessagingCenter.Send(this, "NavToReportView", parameters);
                                 NotificationReceived = true;
                             }
+                            else MainPage = new NavigationPage(new MainPage());
                         }
                     }
                 }
