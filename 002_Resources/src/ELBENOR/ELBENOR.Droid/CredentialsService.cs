@@ -21,7 +21,13 @@ namespace ELBENOR.Droid
         public void SaveCredentials(string userName, string password)
         {
             Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
-            File.WriteAllLines(FilePath, new[] { userName, password });
+            // Only the owner may read or write the file.
+            var options = new FileStreamOptions { Mode = FileMode.Create, Access = FileAccess.Write, UnixCreateMode = UnixFileMode.UserRead | UnixFileMode.UserWrite };
+            using (var writer = new StreamWriter(FilePath, options))
+            {
+                writer.WriteLine(userName);
+                writer.WriteLine(password);
+            }
         }
 
         public void DeleteCredentials()

@@ -36,7 +36,7 @@ namespace ELBENOR
                         App.user.Password = user.Password;
                         App.user.Groups = responseUser.Groups;
 
-                        if (!storeService.DoCredentialsExist())
+                        if (!storeService.DoCredentialsExist() || storeService.UserName != user.UserName || storeService.Password != user.Password)
                         {
                             storeService.SaveCredentials(user.UserName, user.Password);
                         }
