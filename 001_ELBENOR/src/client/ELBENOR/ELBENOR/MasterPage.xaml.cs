@@ -292,6 +292,9 @@ namespace ELBENOR
                 App.GroupSelectedIndex = GroupPicker.SelectedIndex;
                 App.IsLoaded = true;
             }
+            //  the menu follows the picked group's role, or else the app's group's, when the app was already loaded
+            Group shownGroup = groups.ElementAtOrDefault(GroupPicker.SelectedIndex) ?? groups.FirstOrDefault(x => x.GroupName == App.GroupName);
+            setPages(shownGroup?.GroupRole == "Admin" || shownGroup?.GroupRole == "AdminWithLinking", shownGroup?.ViewSchedule == true);
 
             
             if(os == TargetPlatform.iOS)
