@@ -105,7 +105,7 @@ Post("/m/usr/det", (form, user, _) =>
     return Json(details);
 });
 
-// The mail service's address: takes the message as JSON, read as leniently as the app writes it (line breaks unescaped).
+// The mail service's address: takes the message as JSON.
 app.MapPost("/m/email", async (HttpRequest request) =>
 {
     var message = JObject.Parse(await new StreamReader(request.Body).ReadToEndAsync());

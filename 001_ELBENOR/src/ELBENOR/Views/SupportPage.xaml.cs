@@ -1,5 +1,6 @@
 using Xamarin.Forms;
 using ELBENOR.Helpers;
+using Newtonsoft.Json;
 
 namespace ELBENOR.Views
 {
@@ -41,7 +42,7 @@ namespace ELBENOR.Views
                           "\"To\": \"" + "support@helpdesk.example" + "\"," +
                           "\"Subject\": \"Support From " + app + "\"," +
                           "\"Tag\": \"" + app + "\"," +
-                          "\"TextBody\": \"" + body + "\"," +
+                          "\"TextBody\": " + JsonConvert.ToString(body) + "," +
                           "\"ReplyTo\": \"" + "support@helpdesk.example" + "\", " +
                           "\"TrackOpens\": true" + "}";
                 EmailHelper.SendSupportEmail(str);
