@@ -47,7 +47,7 @@ namespace ELBENOR
 
 
  #region Create Selected Item
-        private void DataGrid_SelectionChanged(object sender, GridSelectionChangedEventArgs e)
+        private async void DataGrid_SelectionChanged(object sender, GridSelectionChangedEventArgs e)
         {
             busyIndRpts.IsVis = true;
 
@@ -67,20 +67,21 @@ namespace ELBENOR
 
             try
             {
-                Task.Run(async () => {
+                await Task.Run(async () => {
 					var reportDoc = await ReportHelper.GetReportDocumentAndAudit(selectedPerson.ReportPath, reportId);
 					reportDoc.Position = 0;
 					using (MemoryStream ms = new MemoryStream())
 					{
 						reportDoc.CopyTo(ms);
 						ms.Position = 0;
-						DependencyService.Get<ISaveAndLoad>().SaveFileAsync(fileName, mimeType, ms);
+						await DependencyService.Get<ISaveAndLoad>().SaveFileAsync(fileName, mimeType, ms);
 						busyIndRpts.IsVis = false;
 					}
                 });
             }
             catch (Exception)
             {
+                busyIndRpts.IsVis = false;
             }
         }
  #endregion

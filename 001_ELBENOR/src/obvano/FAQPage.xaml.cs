@@ -8,6 +8,9 @@ namespace ELBENOR
 {
     public partial class FAQPage : ContentPage
     {
+        // The group asked for last: an older answer that comes later is not shown over it.
+        string requestedGroup;
+
         public FAQPage()
         {
             InitializeComponent();
@@ -55,16 +58,21 @@ namespace ELBENOR
         public async Task<bool> GetFaq(string selectedGroup)
         {
             string html = string.Empty;
-            Task.Run(async () =>
+            requestedGroup = selectedGroup;
+            try
             {
-                var result = await FAQHelper.GetFAQForGroup(selectedGroup);
-                html = result;
-            }).Wait();
+                Task.Run(async () =>
+                {
+                    var result = await FAQHelper.GetFAQForGroup(selectedGroup);
+                    html = result;
+                }).Wait();
+            }
+            catch (Exception){}
             var htmlViewSource = new HtmlWebViewSource();
             htmlViewSource.Html = html;
             Device.BeginInvokeOnMainThread(()=>
             {
-                faqHtmlWebView.Source = htmlViewSource;
+                if (selectedGroup == requestedGroup) faqHtmlWebView.Source = htmlViewSource;
             });
             return true;
         }

@@ -47,7 +47,7 @@ namespace ELBENOR.Views
         #endregion
 
 
-        private void ReportButton_Clicked(object sender, EventArgs e)
+        private async void ReportButton_Clicked(object sender, EventArgs e)
         {
             string test = Params.Replace("REPORT:", string.Empty).Replace("report:", string.Empty);
             string[] reports = test.Split(',');
@@ -59,7 +59,7 @@ namespace ELBENOR.Views
 
             try
             {
-                Task.Run(async () =>
+                await Task.Run(async () =>
                 {
                     Stream s = await ReportHelper.GetReportDocumentAndAudit(reportPath, reportId);
 

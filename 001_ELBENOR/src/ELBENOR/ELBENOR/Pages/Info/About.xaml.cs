@@ -7,6 +7,9 @@ namespace ELBENOR
 {
     public partial class AboutPage : ContentPage
     {
+        // The group asked for last: an older answer that comes later is not shown over it.
+        string requestedGroup;
+
         public AboutPage()
         {
             InitializeComponent();
@@ -62,15 +65,23 @@ namespace ELBENOR
         public async Task<bool> GetAbout(string selectedGroup)
         {
             string html= string.Empty;
-            Task.Run(async () => {
-                html = await AboutHelper.GetAboutForGroup(selectedGroup);
-            }).Wait();
+            requestedGroup = selectedGroup;
+            try
+            {
+                Task.Run(async () => {
+                    html = await AboutHelper.GetAboutForGroup(selectedGroup);
+                }).Wait();
+            }
+            catch (Exception)
+            {
+                // The service could not be reached: the page stays empty, as when it refuses.
+            }
 
             HtmlWebViewSource htmlViewSource = new HtmlWebViewSource();
             htmlViewSource.Html = html;
 
             Device.BeginInvokeOnMainThread(() => {
-                aboutHtmlWebView.Source = htmlViewSource;
+                if (selectedGroup == requestedGroup) aboutHtmlWebView.Source = htmlViewSource;
             });
             return true;
         }

@@ -7,6 +7,9 @@ namespace ELBENOR
 {
     public partial class ContactPage : ContentPage
     {
+        // The group asked for last: an older answer that comes later is not shown over it.
+        string requestedGroup;
+
         public ContactPage()
         {
             InitializeComponent();
@@ -62,15 +65,23 @@ namespace ELBENOR
         {
             
                 string html = string.Empty;
-            Task.Run(async () => {
-                html = await ContactHelper.GetContactForGroup(selectedGroup);
-            }).Wait();
+            requestedGroup = selectedGroup;
+            try
+            {
+                Task.Run(async () => {
+                    html = await ContactHelper.GetContactForGroup(selectedGroup);
+                }).Wait();
+            }
+            catch (Exception)
+            {
+                // The service could not be reached: the page stays empty, as when it refuses.
+            }
 
             HtmlWebViewSource htmlViewSource = new HtmlWebViewSource();
             htmlViewSource.Html = html;
 
             Device.BeginInvokeOnMainThread(() => {
-                contactHtmlWebView.Source = htmlViewSource;
+                if (selectedGroup == requestedGroup) contactHtmlWebView.Source = htmlViewSource;
             });
             return true;
         }
