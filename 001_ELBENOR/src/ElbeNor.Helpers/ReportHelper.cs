@@ -61,7 +61,8 @@ namespace ELBENOR.Helpers
         public static async Task<ImageSource> GetRemoteImage(string reportPath)
         {
             byte[] buffer;
-            var stream = GetReport(reportPath).Result;
+            var stream = await GetReport(reportPath);
+            if (stream == null) return null;
             stream.Position = 0;
             using (MemoryStream ms = new MemoryStream())
             {

@@ -31,8 +31,14 @@ namespace ELBENOR.Views
 
             //LOADING THE DATA FIRST, THEN HIDING THE LOADER
             Task.Run(async () => {
-                await LoadUserDetail(userName);
-                ulm.IsVis = false;
+                try
+                {
+                    await LoadUserDetail(userName);
+                }
+                finally
+                {
+                    ulm.IsVis = false;
+                }
             });
 
 			EmailButton.Clicked += EmailButton_Clicked;
@@ -76,12 +82,12 @@ namespace ELBENOR.Views
 		async Task<bool> LoadUserDetail(string userName)
 		{
             //WIPE THE LISTING BEFORE WE PUT IN THE NEW DATA
-			RoleListing.RemoveAll();
+			Device.BeginInvokeOnMainThread(() => RoleListing.RemoveAll());
 
             //GETTING DATA IN A TASK
 			Task.Run(async () =>
 			{
-                obj = await UserHelper.GetUserDetail(userName);
+                obj = await UserHelper.GetUserDetail(userName) ?? new UserDetails();
 			}).Wait();
             
             //WE ARE DONE WITH THE DATA, NOW ON TO UPDATING THE VIEWS.
@@ -89,7 +95,7 @@ namespace ELBENOR.Views
 			{
 				//SETTING THE TEXT BINDING
 				detailView.BindingContext = obj;
-				RoleListing.AddRange(obj.Roles);	
+				if (obj.Roles != null) RoleListing.AddRange(obj.Roles);	
 			});
 
 			return true;

@@ -24,7 +24,7 @@ namespace ELBENOR.Views
                 var users = await UserHelper.GetUsers();
                 if (users != null)
                 {
-                    userListing.AddRange(users);
+                    Device.BeginInvokeOnMainThread(() => userListing.AddRange(users));
                 }
                 ulm.IsVis = false;
             });

@@ -65,10 +65,10 @@ namespace ELBENOR
 
             Task.Run(async () =>
             {
-                spi.RemoveAll();
+                Device.BeginInvokeOnMainThread(() => spi.RemoveAll());
 
                 List<MyReportsSectionPageItem> mlist = await GetSubscribedSectionsForUser(currentGroup);
-                spi.AddRange(mlist);
+                if (mlist != null) Device.BeginInvokeOnMainThread(() => spi.AddRange(mlist));
 
                 BIV.IsVis = false;
                 SLV.IsVis = true;

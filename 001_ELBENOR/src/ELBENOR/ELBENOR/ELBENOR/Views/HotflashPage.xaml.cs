@@ -47,9 +47,7 @@ namespace ELBENOR.Views
                 {
                     PopulateAlertWebView(alerts);
                 }
-            });
-
-            BIV.IsVis = false;
+            }).ContinueWith(t => BIV.IsVis = false);
         }
 
         public void Logo_Clicked(object sender, EventArgs e)
