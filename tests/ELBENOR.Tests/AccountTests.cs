@@ -32,6 +32,8 @@ namespace ELBENOR.Tests
             {
                 Assert.Contains("SplashGroupPicker: Touch to Select Group [North | South]", phone.Screen);
                 Assert.Contains("== Home - South ==", phone.Do("pick SplashGroupPicker South"));
+                using (var other = new RunningApp(service, phone.Home, "Reports updated"))
+                    Assert.Contains("SplashGroupPicker: Touch to Select Group [North | South]", other.Screen);
             }
         }
 
@@ -82,7 +84,7 @@ namespace ELBENOR.Tests
                 Assert.Contains("== Home - South ==", home);
                 Assert.Contains("  - Finance | Budgets and invoices\n  - People | Staff lists", home);
                 Assert.Contains("  - Budgets | Yearly budgets\n  - Invoices | Open invoices", phone.Do("tap Finance"));
-                Assert.True(File.Exists(Credentials(phone.Home)));
+                Assert.Equal(UnixFileMode.UserRead | UnixFileMode.UserWrite, File.GetUnixFileMode(Credentials(phone.Home)));
             }
         }
 
@@ -125,6 +127,11 @@ namespace ELBENOR.Tests
                 phone.Do("tap Logout");
                 Assert.Contains("No internet connection", phone.Do("offline"));
                 Assert.Contains("[Login]", phone.Do("online"));
+                foreach (var command in new[] { "type usernameEntry carla", "type passwordEntry east-gate", "tap Login", "pick SplashGroupPicker North", "offline" }) phone.Do(command);
+                Assert.Contains("== Home - North ==", phone.Do("online"));
+                var menu = phone.Do("menu");
+                Assert.Contains("  - Schedule", menu);
+                Assert.DoesNotContain("Admin", menu);
             }
         }
 
@@ -137,6 +144,24 @@ namespace ELBENOR.Tests
             var phone = new Phone(new StringWriter());
             Assert.Contains("No internet connection", phone.Start(MainActivity.OnCreate(phone, null)));
             Assert.Contains("[Login]", phone.Do("online"));
+        }
+
+        [Fact]
+        public void SigningInAfterAStartWithAnOldStoredPasswordStoresTheNewOne()
+        {
+            var home = Directory.CreateTempSubdirectory().FullName;
+            System.Environment.SetEnvironmentVariable("HOME", home);
+            System.Environment.SetEnvironmentVariable("XDG_DATA_HOME", null);
+            Directory.CreateDirectory(Path.GetDirectoryName(Credentials(home)));
+            File.WriteAllLines(Credentials(home), new[] { "anna", "old-password" });
+            ((ConnectivityImplementation)CrossConnectivity.Current).IsConnected = false;
+            var phone = new Phone(new StringWriter());
+            Assert.Contains("No internet connection", phone.Start(MainActivity.OnCreate(phone, null)));
+            phone.Do("online");
+            foreach (var command in new[] { "type usernameEntry anna", "type passwordEntry north-star", "tap Login" }) phone.Do(command);
+            Assert.Equal(new[] { "anna", "north-star" }, File.ReadAllLines(Credentials(home)));
+            foreach (var command in new[] { "pick SplashGroupPicker North", "menu" }) phone.Do(command);
+            Assert.Contains("[Login]", phone.Do("tap Logout"));
         }
     }
 }

@@ -109,6 +109,10 @@ namespace ELBENOR.Tests
                 var email = service.Records("email").Last();
                 Assert.Contains("\"Subject\":\"Support From ELBENOR\"", email);
                 Assert.Contains("\"TextBody\":\"User: anna\\nEmail: anna@elbenor.example\\nApp: ELBENOR\\nIssue: The weekly report is empty\"", email);
+                phone.Do(@"type SupportEditor The file C:\temp\weekly.pdf is empty");
+                phone.Do("tap SupportButton");
+                RunningApp.Eventually(() => service.Records("email").Count == sent + 2, "a second e-mail is sent");
+                Assert.Contains(@"Issue: The file C:\\temp\\weekly.pdf is empty""", service.Records("email").Last());
             }
         }
 

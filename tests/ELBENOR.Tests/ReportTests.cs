@@ -67,6 +67,27 @@ namespace ELBENOR.Tests
         }
 
         [Fact]
+        public void DownloadAndContactStopLoadingWhenTheServiceIsGone()
+        {
+            var gone = new Service();
+            try
+            {
+                using (var phone = WeeklyReports(gone))
+                {
+                    gone.Dispose();
+                    Assert.DoesNotContain("reportLoader", phone.Do("tap Weekly Summary"));
+                    phone.Do("menu");
+                    Assert.DoesNotContain("contactLoader", phone.Do("tap Contact"));
+                }
+            }
+            finally
+            {
+                gone.Dispose();
+                System.Environment.SetEnvironmentVariable("ELBENOR_SERVICE_URL", service.Url);
+            }
+        }
+
+        [Fact]
         public void MyReportsListsOnlySubscribedSectionsAndCategories()
         {
             using (var phone = RunningApp.SignedIn(service, "ben", "south-wind", "South"))
