@@ -73,7 +73,7 @@ namespace ELBENOR.Tests
         {
             Home = home ?? Directory.CreateTempSubdirectory().FullName;
             var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
-            start.ArgumentList.Add(Build.Dll("002_Resources/src/ELBENOR/ELBENOR.Droid", "ELBENOR.Droid"));
+            start.ArgumentList.Add(Build.Dll("src/ELBENOR.Droid", "ELBENOR.Droid"));
             if (notification != null) start.ArgumentList.Add(notification);
             start.Environment["ELBENOR_SERVICE_URL"] = serviceUrl ?? service.Url;
             start.Environment["HOME"] = Home;
