@@ -244,8 +244,8 @@ namespace ELBENOR
                     }
                 }
                 if (foundGroup && os == TargetPlatform.Android && Parent == Application.Current.MainPage) SetContent(masterPageItems, schedulePage, adminPage, groups);
-                NavigationPage hotflashViewNavPage = new NavigationPage(new Views.ReportViewPage(arg));
-                (Application.Current.MainPage as MainNotPage).Detail = hotflashViewNavPage;
+                NavigationPage reportViewNavPage = new NavigationPage(new Views.ReportViewPage(arg));
+                (Application.Current.MainPage as MainNotPage).Detail = reportViewNavPage;
             });
 
             //  used when admin user logs out and back in, make sure to get all values again.

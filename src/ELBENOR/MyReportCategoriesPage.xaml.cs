@@ -31,8 +31,8 @@ namespace ELBENOR
             catListView.BindingContext = LVCATS;
             categoryLoader.BindingContext = BIVCATS;
 
-            var mainpage = new MasterPage();
-            var selectedGroup = mainpage.MPGroupPicker.Items[App.GroupSelectedIndex];
+            var masterPage = new MasterPage();
+            var selectedGroup = masterPage.MPGroupPicker.Items[App.GroupSelectedIndex];
 
             Task.Run(async () => { await CategoryHelper.GetSubscribedCategoriesInSection(selectedGroup, sectionId); });
             LVCATS.IsVis = true;
@@ -77,14 +77,14 @@ namespace ELBENOR
             catPageItems.RemoveAll();
             List<CategoryPageItem> newItems = new List<CategoryPageItem>();
 
-            foreach (var catRaining in categories)
+            foreach (var category in categories)
             {
                 newItems.Add(new CategoryPageItem
                 {
-                    Title = catRaining.Name,
-                    Description = catRaining.Comment,
+                    Title = category.Name,
+                    Description = category.Comment,
                     TargetType = typeof(ReportListingPage),
-                    CategoryId = catRaining.ReportCategoryID
+                    CategoryId = category.ReportCategoryID
                 });
             }
 

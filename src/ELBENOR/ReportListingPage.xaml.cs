@@ -51,9 +51,9 @@ namespace ELBENOR
         {
             busyIndRpts.IsVis = true;
 
-            var selectedPerson = (ReportInfo)e.AddedItems[0];
-            int reportId = selectedPerson.ReportID;
-            string path = selectedPerson.ReportPath;
+            var selectedReport = (ReportInfo)e.AddedItems[0];
+            int reportId = selectedReport.ReportID;
+            string path = selectedReport.ReportPath;
 
             string fileName = Path.GetFileName(path);
 			String ext = Path.GetExtension(fileName);
@@ -68,7 +68,7 @@ namespace ELBENOR
             try
             {
                 await Task.Run(async () => {
-					var reportDoc = await ReportHelper.GetReportDocumentAndAudit(selectedPerson.ReportPath, reportId);
+					var reportDoc = await ReportHelper.GetReportDocumentAndAudit(selectedReport.ReportPath, reportId);
 					reportDoc.Position = 0;
 					using (MemoryStream ms = new MemoryStream())
 					{
@@ -108,7 +108,7 @@ namespace ELBENOR
         {
             if (dataGrid.View != null)
             {
-                dataGrid.View.Filter = viewModel.FilerRecords;
+                dataGrid.View.Filter = viewModel.FilterRecords;
                 dataGrid.View.RefreshFilter();
             }
         }

@@ -62,9 +62,9 @@ namespace ELBENOR
 	    public void populateSectionListView(List<Section> sections)
 	    {
 	        SectionPageItems.RemoveAll();
-	        List<Section> orderedAlphabetientically = sections.OrderBy(x => x.DisplayOrder).ToList();
+	        List<Section> sortedSections = sections.OrderBy(x => x.DisplayOrder).ToList();
             List<SectionPageItem> addingToSectionsList = new List<SectionPageItem>();
-	        foreach (var item in orderedAlphabetientically)
+	        foreach (var item in sortedSections)
 	        {
 
 	            addingToSectionsList.Add(new SectionPageItem

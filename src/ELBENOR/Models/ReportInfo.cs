@@ -37,7 +37,7 @@ namespace ELBENOR.Models
         }
 
         // Keeps the reports whose name or comment holds the search text.
-        public bool FilerRecords(object o)
+        public bool FilterRecords(object o)
         {
             var report = o as ReportInfo;
             if (report == null) return false;

@@ -24,8 +24,8 @@ namespace ELBENOR.Views
 
             Title = TitleHelper.setTitle(Title);
 
-            string test = parameters.Replace("REPORT:", string.Empty).Replace("report:", string.Empty);
-            string[] reports = test.Split(',');
+            string reportParams = parameters.Replace("REPORT:", string.Empty).Replace("report:", string.Empty);
+            string[] reports = reportParams.Split(',');
             string reportPath = Path.GetFileName(reports[1].Replace("report:", string.Empty));
 
 
@@ -49,8 +49,8 @@ namespace ELBENOR.Views
 
         private async void ReportButton_Clicked(object sender, EventArgs e)
         {
-            string test = Params.Replace("REPORT:", string.Empty).Replace("report:", string.Empty);
-            string[] reports = test.Split(',');
+            string reportParams = Params.Replace("REPORT:", string.Empty).Replace("report:", string.Empty);
+            string[] reports = reportParams.Split(',');
             int reportId = Int32.Parse(reports[0].Replace("id:", string.Empty));
             string reportPath = reports[1].Replace("report:", string.Empty);
 

@@ -11,7 +11,7 @@ namespace ELBENOR.Views
 {
 	public partial class UserDetailPage : ContentPage
     {
-		public UserDetails obj = new UserDetails();
+		public UserDetails userDetails = new UserDetails();
         public static RangeObservableCollection<string> RoleListing = new RangeObservableCollection<string> {};
 
 
@@ -50,11 +50,11 @@ namespace ELBENOR.Views
 
 		void PhoneButton_Clicked(object sender, EventArgs e)
 		{
-			if (!String.IsNullOrEmpty(obj.Phone))
+			if (!String.IsNullOrEmpty(userDetails.Phone))
 			{
                 try
                 {
-                    Device.OpenUri(new Uri(String.Format("tel:{0}", obj.Phone)));
+                    Device.OpenUri(new Uri(String.Format("tel:{0}", userDetails.Phone)));
                 }
                 catch (Exception)
                 {
@@ -65,11 +65,11 @@ namespace ELBENOR.Views
 
 		void EmailButton_Clicked(object sender, EventArgs e)
 		{
-			if (!String.IsNullOrEmpty(obj.Email))
+			if (!String.IsNullOrEmpty(userDetails.Email))
 			{
                 try
                 {
-                    Device.OpenUri(new Uri(String.Format("mailto:{0}", obj.Email)));
+                    Device.OpenUri(new Uri(String.Format("mailto:{0}", userDetails.Email)));
                 }
                 catch (Exception)
                 {
@@ -87,15 +87,15 @@ namespace ELBENOR.Views
             //GETTING DATA IN A TASK
 			Task.Run(async () =>
 			{
-                obj = await UserHelper.GetUserDetail(userName) ?? new UserDetails();
+                userDetails = await UserHelper.GetUserDetail(userName) ?? new UserDetails();
 			}).Wait();
             
             //WE ARE DONE WITH THE DATA, NOW ON TO UPDATING THE VIEWS.
 			Device.BeginInvokeOnMainThread(() => 
 			{
 				//SETTING THE TEXT BINDING
-				detailView.BindingContext = obj;
-				if (obj.Roles != null) RoleListing.AddRange(obj.Roles);	
+				detailView.BindingContext = userDetails;
+				if (userDetails.Roles != null) RoleListing.AddRange(userDetails.Roles);	
 			});
 
 			return true;
