@@ -13,7 +13,6 @@ namespace ELBENOR
         public static bool IsUserLoggedIn { get; set; }
         public static bool IsLoaded { get; set; }
         public static int GroupSelectedIndex { get; set; }
-        private static ContentPage page;
 
         public static int ScreenWidth;
         public static int ScreenHeight;

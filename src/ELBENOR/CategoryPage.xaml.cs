@@ -56,8 +56,7 @@ namespace ELBENOR
             var item = e.SelectedItem as CategoryPageItem;
             if (item != null)
             {
-                int id = item.CategoryId;
-                Navigation.PushAsync(new ReportListingPage(id));
+                Navigation.PushAsync(new ReportListingPage(item.CategoryId));
                 CATListView.SelectedItem = null;
             }
         }

@@ -63,8 +63,7 @@ namespace ELBENOR
             {
                 Task.Run(async () =>
                 {
-                    var result = await FAQHelper.GetFAQForGroup(selectedGroup);
-                    html = result;
+                    html = await FAQHelper.GetFAQForGroup(selectedGroup);
                 }).Wait();
             }
             catch (Exception){}

@@ -154,7 +154,7 @@ namespace ELBENOR
 
             //  if there's a badge notification, set the correct group in the masterpage
             MessagingCenter.Subscribe<SplashPage, int>(this, "SelectedIndex", (sender, arg) => {
-                GroupPicker.SelectedIndex = Convert.ToInt32(arg);
+                GroupPicker.SelectedIndex = arg;
                 Group selected = groups.First(x => x.GroupName.Equals(GroupPicker.Items[GroupPicker.SelectedIndex]));
 
                 bool isAdmin = false;
@@ -320,7 +320,6 @@ namespace ELBENOR
             App.GroupName = selectedGroup;
 
             var group = groups.First(x => x.GroupName.Equals(selectedGroup));
-            var name = group.GroupName;
 
             bool isAdmin = false;
 
@@ -352,7 +351,7 @@ namespace ELBENOR
             SectionsPage.SLV.IsVis = false;
 
             Task.Run(async () => {
-                var sections = await SectionHelper.GetSectionsForGroup(selectedGroup);
+                await SectionHelper.GetSectionsForGroup(selectedGroup);
 
                 SectionsPage.BIV.IsVis = false;
                 SectionsPage.SLV.IsVis = true;

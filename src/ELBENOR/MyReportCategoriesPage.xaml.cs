@@ -60,8 +60,7 @@ namespace ELBENOR
             var item = e.SelectedItem as CategoryPageItem;
             if (item != null)
             {
-                var catId = item.CategoryId;
-                Navigation.PushAsync(new ReportListingPage(catId));
+                Navigation.PushAsync(new ReportListingPage(item.CategoryId));
                 // Manually deselect item
                 CATListView.SelectedItem = null;
             }

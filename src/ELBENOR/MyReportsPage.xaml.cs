@@ -54,8 +54,7 @@ namespace ELBENOR
             MyReportsSectionPageItem item = e.SelectedItem as MyReportsSectionPageItem;
             if (item != null)
             {
-                int SectionSelectedIndex = item.SectionId;
-                Navigation.PushAsync(new MyReportCategoriesPage(SectionSelectedIndex));
+                Navigation.PushAsync(new MyReportCategoriesPage(item.SectionId));
                 ListView.SelectedItem = null;
             }
         }

@@ -53,8 +53,7 @@ namespace ELBENOR
 			var item = e.SelectedItem as SectionPageItem;
 			if (item != null)
 			{
-				var pageNum = item.SectionId;
-				Navigation.PushAsync(new CategoryPage(pageNum));
+				Navigation.PushAsync(new CategoryPage(item.SectionId));
 				ListView.SelectedItem = null;
 			}
 		}
